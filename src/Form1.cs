@@ -364,6 +364,10 @@ namespace KWL_Update
         {
             try
             {
+                // A new loader and flag for every file, so that a file that can't be read fails
+                // instead of showing the header and pages of the file chosen before it.
+                myBootloader = new TALTEDEX.Bootloader.Bootloader();
+                IsFirmwareOnly = false;
                 if(UpdateImageFileName.Contains(".firmware"))
                 {
                     IsFirmwareOnly = true;
