@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -13,25 +14,52 @@ using Xunit;
 namespace KWL_Update.Tests
 {
     /// <summary>
-    /// Runs the program as a user starts it (Program.Main on its own STA thread) with the stand-in
-    /// device set by STANDIN_USB_DEVICE, and drives it through its controls. Each run gets a new
-    /// device and its own settings folder (ApplicationData).
+    /// Runs the program as a user starts it (Program.Main on an STA thread of its own) with the
+    /// stand-in device set by STANDIN_USB_DEVICE, and drives it through its controls. Each run gets
+    /// a new device and its own settings folder (ApplicationData). All runs share one UI thread,
+    /// because Mono's WindowsFormsSynchronizationContext posts to the first UI thread of a process.
     /// </summary>
     sealed class RunningProgram : IDisposable
     {
+        static readonly BlockingCollection<Action> Runs = new BlockingCollection<Action>();
+        static readonly Thread UiThread = StartUiThread();
+
         public readonly string SettingsFolder = Path.Combine(Path.GetTempPath(), "kwl-tests-" + Guid.NewGuid().ToString("N"));
         public readonly Form1 Form;
-        readonly Thread thread;
+        readonly ManualResetEvent exited = new ManualResetEvent(false);
 
         public RunningProgram(string device)
         {
             Environment.SetEnvironmentVariable("STANDIN_USB_DEVICE", device);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", SettingsFolder);
             StandInUsbDevice.Unplug();
-            thread = new Thread(() => typeof(Form1).Assembly.EntryPoint.Invoke(null, null));
+            Runs.Add(() =>
+            {
+                try
+                {
+                    typeof(Form1).Assembly.EntryPoint.Invoke(null, null);
+                }
+                finally
+                {
+                    exited.Set();
+                }
+            });
+            Form = WaitFor(() => Application.OpenForms.OfType<Form1>().FirstOrDefault(f => f.IsHandleCreated && f.Visible), 30);
+        }
+
+        static Thread StartUiThread()
+        {
+            Thread thread = new Thread(() =>
+            {
+                foreach (Action run in Runs.GetConsumingEnumerable())
+                {
+                    run();
+                }
+            });
+            thread.IsBackground = true;
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
-            Form = WaitFor(() => Application.OpenForms.OfType<Form1>().FirstOrDefault(f => f.IsHandleCreated && f.Visible), 30);
+            return thread;
         }
 
         public static T WaitFor<T>(Func<T> find, int seconds) where T : class
@@ -68,10 +96,15 @@ namespace KWL_Update.Tests
             return WaitFor(() => Screen as T, seconds);
         }
 
-        /// <summary>Texts of the screen's labels and list lines, in order.</summary>
         public List<string> Texts(Control screen)
         {
-            return Ui(() => All(screen).SelectMany(c => c is ListBox ? ((ListBox)c).Items.Cast<object>().Select(i => i.ToString()) : c is Label ? new[] { c.Text } : new string[0]).ToList());
+            return Ui(() => All(screen).OfType<Label>().Select(l => l.Text).ToList());
+        }
+
+        /// <summary>The lines of each list on the screen, in the order of its controls.</summary>
+        public List<string[]> Lists(Control screen)
+        {
+            return Ui(() => All(screen).OfType<ListBox>().Select(l => l.Items.Cast<object>().Select(i => i.ToString()).ToArray()).ToList());
         }
 
         public List<string> Buttons(Control screen)
@@ -110,7 +143,7 @@ namespace KWL_Update.Tests
 
         public bool WaitForExit(int seconds)
         {
-            return thread.Join(seconds * 1000);
+            return exited.WaitOne(seconds * 1000);
         }
 
         static IEnumerable<Control> All(Control control)
@@ -127,10 +160,16 @@ namespace KWL_Update.Tests
 
         public void Dispose()
         {
-            if (thread.IsAlive)
+            if (!exited.WaitOne(0))
             {
-                Form.BeginInvoke((Action)Form.Close);
-                thread.Join(10000);
+                Form.BeginInvoke((Action)(() =>
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Reverse().ToList())
+                    {
+                        form.Close();
+                    }
+                }));
+                exited.WaitOne(10000);
             }
             Directory.Delete(SettingsFolder, true);
         }
