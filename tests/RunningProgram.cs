@@ -146,7 +146,7 @@ namespace KWL_Update.Tests
             return exited.WaitOne(seconds * 1000);
         }
 
-        static IEnumerable<Control> All(Control control)
+        public static IEnumerable<Control> All(Control control)
         {
             foreach (Control child in control.Controls)
             {
