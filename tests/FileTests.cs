@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
 using TALTEDEX.Bootloader;
 using Xunit;
 
@@ -24,6 +25,16 @@ namespace KWL_Update.Tests
             return new[] { "Type KWL-Box", "Version " + version, "Size 1024", "Checksum 0x5EED1234", "Created " + UpdateFiles.Firmware().Header.CreationDate };
         }
 
+        static void GoBackAndChooseUnreadable(RunningProgram program, string name, byte[] content)
+        {
+            program.Press("Back");
+            string broken = Path.Combine(program.SettingsFolder, name);
+            File.WriteAllBytes(broken, content);
+            program.ChooseFile(broken);
+            Assert.Equal(new[] { "Error", "The file could not be read." }, program.CloseMessage());
+            program.WaitForScreen<ErrorPanel>();
+        }
+
         [Fact]
         public void Job3_FirmwareFileShowsTheCompareScreen()
         {
@@ -45,12 +56,7 @@ namespace KWL_Update.Tests
             {
                 program.ChooseFile(UpdateFiles.Save(UpdateFiles.Firmware(), program.SettingsFolder));
                 program.WaitForScreen<FileOpenPanel>();
-                program.Press("Back");
-                string broken = Path.Combine(program.SettingsFolder, "broken.firmware");
-                File.WriteAllText(broken, "not a firmware file");
-                program.ChooseFile(broken);
-                Assert.Equal(new[] { "Error", "The file could not be read." }, program.CloseMessage());
-                program.WaitForScreen<ErrorPanel>();
+                GoBackAndChooseUnreadable(program, "broken.firmware", Encoding.ASCII.GetBytes("not a firmware file"));
             }
         }
 
@@ -62,12 +68,7 @@ namespace KWL_Update.Tests
                 program.ChooseFile(UpdateFiles.SaveImage(UpdateFiles.Firmware(), program.SettingsFolder, new Dictionary<string, byte[]> { { "a.txt", new byte[] { 1 } } }));
                 FileOpenPanel compare = program.WaitForScreen<FileOpenPanel>();
                 Assert.Equal(FileLines("1.2.4"), program.Lists(compare)[0]);
-                program.Press("Back");
-                string broken = Path.Combine(program.SettingsFolder, "broken.Image");
-                File.WriteAllBytes(broken, new byte[64]);
-                program.ChooseFile(broken);
-                Assert.Equal(new[] { "Error", "The file could not be read." }, program.CloseMessage());
-                program.WaitForScreen<ErrorPanel>();
+                GoBackAndChooseUnreadable(program, "broken.Image", new byte[64]);
             }
         }
 
