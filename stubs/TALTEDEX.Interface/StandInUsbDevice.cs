@@ -131,6 +131,11 @@ namespace TALTEDEX.Interface
             return null;
         }
 
+        bool Writable(Register register)
+        {
+            return (register.Where & (InBootloader ? Where.BootloaderWrite : Where.ApplicationWrite)) != 0;
+        }
+
         uint Number(Parameters id, int index = 0)
         {
             return Convert.ToUInt32(registers[(UInt16)id].Values[index]);
@@ -140,9 +145,8 @@ namespace TALTEDEX.Interface
         {
             lock (this)
             {
-                Where write = InBootloader ? Where.BootloaderWrite : Where.ApplicationWrite;
                 return registers.Keys.Where(id => Find(id) != null)
-                    .Select(id => new KeyValuePair<UInt16, AccessModes_e>(id, (registers[id].Where & write) != 0 ? AccessModes_e.ACCESS_MODE_WRITE_DEFAULT : 0))
+                    .Select(id => new KeyValuePair<UInt16, AccessModes_e>(id, Writable(registers[id]) ? AccessModes_e.ACCESS_MODE_WRITE_DEFAULT : 0))
                     .ToList();
             }
         }
@@ -163,7 +167,7 @@ namespace TALTEDEX.Interface
             lock (this)
             {
                 Register register = Find(id);
-                if (register == null || (register.Where & (InBootloader ? Where.BootloaderWrite : Where.ApplicationWrite)) == 0
+                if (register == null || !Writable(register)
                     || index < 0 || index + values.Length > register.Values.Length)
                 {
                     return false;
