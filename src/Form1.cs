@@ -1783,7 +1783,7 @@ namespace KWL_Update
             {
                 try
                 {
-                    System.IO.File.Delete(MyParaSerialNummer.Value(0) + "_" + MyParaSerialNummer.Value(1) + ".xml");
+                    System.IO.File.Delete(GetFilePathInFolder(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "HERMESelectronic"), MyParaSerialNummer.Value(0) + "_" + MyParaSerialNummer.Value(1) + ".xml"));
                 }
                 catch (Exception s)
                 {

@@ -57,7 +57,7 @@ namespace KWL_Update.Tests
                     .Concat(FlashSteps).Concat(new[] { "Transferring parameter data", "Saving settings", "Restarting the system", "Update completed" }),
                     program.Lists(progress)[0]);
                 Assert.All(program.Ui(() => RunningProgram.All(progress).OfType<ProgressBar>().Select(b => b.Value).ToList()), value => Assert.Equal(100, value));
-                Assert.True(File.Exists(Path.Combine(program.SettingsFolder, "HERMESelectronic", "KWL24031517_2024-03-15.xml")));
+                Assert.False(File.Exists(Path.Combine(program.SettingsFolder, "HERMESelectronic", "KWL24031517_2024-03-15.xml")));
 
                 List<string[]> lists = program.Lists(summary);
                 Assert.Equal(OldLines, lists[0].Take(4));
