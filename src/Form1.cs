@@ -1476,6 +1476,7 @@ namespace KWL_Update
                 else
                 {
                     System.Windows.Forms.MessageBox.Show("Parameterzugriff gescheitert");
+                    return false;
                 }
             }
 
@@ -1865,7 +1866,7 @@ namespace KWL_Update
                     arg.Value = 0;
                     this.Invoke(ShowProgressEvt, new Object[] { this, arg });
 
-                    transfer_ok &= MyAppPath.WriteToDevice<string>(DestFilePath);
+                    transfer_ok = MyAppPath.WriteToDevice<string>(DestFilePath);
                     transfer_ok &= MyAppAction.WriteToDevice<byte>((byte)DeviceFileUploadStatus_e.FILE_UPLOAD_STATUS_WRITE_PATH);
 
                     magic_cnt = 1000;
@@ -1899,6 +1900,7 @@ namespace KWL_Update
 
                             if (cnt > 0)
                             {
+                                int retryData = 4;
                                 do
                                 {
                                     transfer_ok = MyAppWriteData.WriteToDevice<byte>(TxData);
@@ -1911,7 +1913,7 @@ namespace KWL_Update
                                         transfer_ok &= (RxData[i] == TxData[i]);
                                     }
 
-                                } while (transfer_ok != true);
+                                } while (transfer_ok != true && --retryData > 0);
 
                                 transfer_ok &= MyAppAction.WriteToDevice<byte>((byte)DeviceFileUploadStatus_e.FILE_UPLOAD_STATUS_WRITE_DATA);
 
@@ -2012,7 +2014,7 @@ namespace KWL_Update
 
                 } while ((retryApp > 0) && operation_ok == false);
 
-                if (retryApp == 0)
+                if (operation_ok == false)
                 {
                     return false;
                 }
