@@ -90,7 +90,7 @@ namespace KWL_Update
         /// <param name="Item">string with item information</param>
         public void UpdateInfoItemAdd(string Item)
         {
-            this.LBOX_Progress.SelectedItem = LBOX_Progress.Items.Add(Item);
+            this.LBOX_Progress.SelectedIndex = LBOX_Progress.Items.Add(Item);
             // Repaints at once so each log entry appears even while the UI thread stays busy with
             // the update.
             this.LBOX_Progress.Update();

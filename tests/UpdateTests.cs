@@ -56,6 +56,8 @@ namespace KWL_Update.Tests
                 Assert.Equal(new[] { "Starting update", "Reading parameter data", "Starting bootloader mode" }
                     .Concat(FlashSteps).Concat(new[] { "Transferring parameter data", "Saving settings", "Restarting the system", "Update completed" }),
                     program.Lists(progress)[0]);
+                // The newest line is selected, which scrolls it into view.
+                Assert.Equal(program.Lists(progress)[0].Length - 1, program.Ui(() => RunningProgram.All(progress).OfType<ListBox>().Single().SelectedIndex));
                 Assert.All(program.Ui(() => RunningProgram.All(progress).OfType<ProgressBar>().Select(b => b.Value).ToList()), value => Assert.Equal(100, value));
                 Assert.False(File.Exists(Path.Combine(program.SettingsFolder, "HERMESelectronic", "KWL24031517_2024-03-15.xml")));
 
