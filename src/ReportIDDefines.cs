@@ -118,11 +118,7 @@ namespace KWL_Update
         UPDATE_PARAMETER_PRODUCT_ID = 0x23,
         UPDATE_PARAMETER_HW_VERSION = 0x24,
         UPDATE_PARAMETER_DEVICE_GUID = 0x25,
-        /// <summary>
-        /// Shares 0x1c with UPDATE_PARAMETER_RESET_DEVICE. The two compare equal, and Enum.ToString
-        /// may return either name.
-        /// </summary>
-        UPDATE_PARAMETER_SERIAL_NUMBER = 0x1c,
+        UPDATE_PARAMETER_SERIAL_NUMBER = 0x26,
         UPDATE_PARAMETER_FW_NAME = 0x27,
         UPDATE_PARAMETER_FW_VERSION_HIGH = 0x28,
         UPDATE_PARAMETER_FW_VERSION_LOW = 0x29,

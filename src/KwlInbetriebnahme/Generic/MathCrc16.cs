@@ -15,7 +15,7 @@ namespace KwlInbetriebnahme.Generic
             UInt16 i;
             UInt16 b;
 
-            for (i = (Byte)0; i <= 16; i++)
+            for (i = (Byte)0; i < 16; i++)
             {
                 b = (UInt16)((data & 0x0001));
                 if (((UInt16)(crc & 0x0001)) != b)

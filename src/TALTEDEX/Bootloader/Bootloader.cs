@@ -32,7 +32,8 @@ namespace TALTEDEX.Bootloader
             /// <summary>
             /// Parses one record ":LLAAAATT&lt;data&gt;CC" by character position. For example, LL =
             /// 0x10 gives 32 data characters at 9–40 and the checksum at 41–42. A short line makes
-            /// Substring throw, and non-hex text makes Convert throw.
+            /// Substring throw, non-hex text makes Convert throw, and a wrong checksum throws
+            /// FormatException.
             /// </summary>
             public HexFileLine(string line, uint BaseAdr)
             {
@@ -51,13 +52,18 @@ namespace TALTEDEX.Bootloader
                 Chksum = Convert.ToByte(tempChecksum, 16);
                 data = new byte[Length];
 
-                byte tempChk = 0;
+                // The record's bytes and its checksum add up to 0 modulo 256.
+                byte tempChk = (byte)(Length + (StartAdr >> 8) + StartAdr + CMD + Chksum);
                 for (int i = 0; i < Length; i++)
                 {
                     String final = tempFinal.Substring(2 * i, 2);
 
                     data[i] = Convert.ToByte(final, 16);
-                    tempChk = (byte)(tempChk ^ data[i]);
+                    tempChk = (byte)(tempChk + data[i]);
+                }
+                if (tempChk != 0)
+                {
+                    throw new FormatException("Checksum error in hex record " + line);
                 }
 
                 // Record type 4 replaces the address with data[0..1] as the upper 16 bits, so it
@@ -203,11 +209,12 @@ namespace TALTEDEX.Bootloader
 
             try
             {
-                FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
                 XmlSerializer s = new XmlSerializer(typeof(FirmwareFile));
                 FirmwareFile fwFileTemp = new FirmwareFile();
-                fwFileTemp = (FirmwareFile)s.Deserialize(fs);
-                fs.Close();
+                using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read))
+                {
+                    fwFileTemp = (FirmwareFile)s.Deserialize(fs);
+                }
                 FwHeader = fwFileTemp.Header;
                 for (int i = 0; i < FwHeader.PacketCount; i++)
                 {
