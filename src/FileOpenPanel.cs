@@ -62,7 +62,11 @@ namespace KWL_Update
             BackBtn.ButtonPressed -= new System.EventHandler(BTN_Back_Clicked);
             BackBtn.ButtonPressed += new System.EventHandler(BTN_Back_Clicked);
 
-            //Delete right panel
+            //Delete right panel, disposing the buttons of the last view
+            for (int i = this.splitContainer1.Panel2.Controls.Count - 1; i >= 0; i--)
+            {
+                this.splitContainer1.Panel2.Controls[i].Dispose();
+            }
             this.splitContainer1.Panel2.Controls.Clear();
 
             //Add both buttons on right panel
@@ -113,7 +117,7 @@ namespace KWL_Update
         /// </summary>
         public void ResizeToFit()
         {
-            // Starts at 1 so the first button's centre is one step below the top, not at 0.
+            // Starts at 1 so the first button's centre is half a share below the top, not at 0.
             int ListIndex = 1;
             // Parent is read without a check, so this throws if the panel is not yet placed in a
             // container.
@@ -147,9 +151,10 @@ namespace KWL_Update
                 // Left is relative to Panel2, which is about half the parent's width, so
                 // Parent.Width / 4 centres the button in it.
                 btn.Left = this.Parent.Width / 4 - btn.Width / 2;
-                // Integer division. With height 600 and two buttons, the step is 600 / 2 / 2 =
-                // 150, so the centres fall at 150 and 300.
-                btn.Top = this.Parent.Height / this.splitContainer1.Panel2.Controls.Count / 2 * ListIndex - btn.Height / 2;
+                // Each button is centred in its equal share of the height. Integer division. With
+                // height 600 and two buttons, the half share is 600 / 2 / 2 = 150, so the centres
+                // fall at 150 and 450.
+                btn.Top = this.Parent.Height / this.splitContainer1.Panel2.Controls.Count / 2 * (2 * ListIndex - 1) - btn.Height / 2;
                 ListIndex++;
             }
             

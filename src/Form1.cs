@@ -364,10 +364,12 @@ namespace KWL_Update
         {
             try
             {
-                // A new loader and flag for every file, so that a file that can't be read fails
-                // instead of showing the header and pages of the file chosen before it.
+                // A new loader, flag and file list for every file, so that a file that can't be read
+                // fails instead of showing the header and pages of the file chosen before it, and a
+                // firmware file brings no application files of an image chosen before it.
                 myBootloader = new TALTEDEX.Bootloader.Bootloader();
                 IsFirmwareOnly = false;
+                FileList = new List<ApplicationFile>();
                 if(UpdateImageFileName.Contains(".firmware"))
                 {
                     IsFirmwareOnly = true;
@@ -383,45 +385,43 @@ namespace KWL_Update
                 }
                 else
                 {
-                    FileStream FileInputStream;
-
-                    FileInputStream = new FileStream(UpdateImageFileName, FileMode.Open, FileAccess.Read);
-
-                    AesCryptoServiceProvider RijndaelInstance = new AesCryptoServiceProvider();
-                    RijndaelInstance.BlockSize = 128;
-                    RijndaelInstance.KeySize = 256;
-
-                    RijndaelInstance.Key = System.Text.Encoding.ASCII.GetBytes("REPLACE_WITH_32_BYTE_AES_KEY____");
-                    RijndaelInstance.IV = System.Text.Encoding.ASCII.GetBytes("REPLACE_IV_16B__");
-
-                    CryptoStream DecryptStream = new CryptoStream(FileInputStream, RijndaelInstance.CreateDecryptor(), CryptoStreamMode.Read);
-
-                    ZipArchive archive = new ZipArchive(DecryptStream, ZipArchiveMode.Read);
-                    FileList = new List<ApplicationFile>();
-
-                    foreach (ZipArchiveEntry entry in archive.Entries)
+                    // Closed also when the file is no image and decrypting or unzipping throws.
+                    using (FileStream FileInputStream = new FileStream(UpdateImageFileName, FileMode.Open, FileAccess.Read))
                     {
-                        if (entry.Name.Contains(".firmware"))
+                        AesCryptoServiceProvider RijndaelInstance = new AesCryptoServiceProvider();
+                        RijndaelInstance.BlockSize = 128;
+                        RijndaelInstance.KeySize = 256;
+
+                        RijndaelInstance.Key = System.Text.Encoding.ASCII.GetBytes("REPLACE_WITH_32_BYTE_AES_KEY____");
+                        RijndaelInstance.IV = System.Text.Encoding.ASCII.GetBytes("REPLACE_IV_16B__");
+
+                        CryptoStream DecryptStream = new CryptoStream(FileInputStream, RijndaelInstance.CreateDecryptor(), CryptoStreamMode.Read);
+
+                        ZipArchive archive = new ZipArchive(DecryptStream, ZipArchiveMode.Read);
+                        FileList = new List<ApplicationFile>();
+
+                        foreach (ZipArchiveEntry entry in archive.Entries)
                         {
-                            myBootloader.LoadFirmwareStream(entry.Open());
+                            if (entry.Name.Contains(".firmware"))
+                            {
+                                myBootloader.LoadFirmwareStream(entry.Open());
                              
-                        }
-                        else
-                        {
-                            ApplicationFile ApplicatoinFile = new ApplicationFile();
-                            ApplicatoinFile.FileName = entry.FullName;
+                            }
+                            else
+                            {
+                                ApplicationFile ApplicatoinFile = new ApplicationFile();
+                                ApplicatoinFile.FileName = entry.FullName;
                          
                             
-                            ApplicatoinFile.FileSize = entry.Length;
+                                ApplicatoinFile.FileSize = entry.Length;
 
-                            BinaryReader reader = new BinaryReader(entry.Open());
-                            ApplicatoinFile.FileData = reader.ReadBytes((int)entry.Length);
-                            FileList.Add(ApplicatoinFile);
+                                BinaryReader reader = new BinaryReader(entry.Open());
+                                ApplicatoinFile.FileData = reader.ReadBytes((int)entry.Length);
+                                FileList.Add(ApplicatoinFile);
                             
+                            }
                         }
                     }
-
-                    FileInputStream.Close();
 
                 }
 
@@ -635,6 +635,7 @@ namespace KWL_Update
 
 
             MsgForm.ShowDialog();
+            MsgForm.Dispose();
             
             GUI_State = GUI_States_e.GUI_STATE_ERROR;
             ShowPanels();
@@ -675,6 +676,7 @@ namespace KWL_Update
             MsgForm.Controls.Add(MsgError);
             MsgError.AssignForm(MsgForm);
             MsgForm.ShowDialog();
+            MsgForm.Dispose();
         }
 
         #endregion

@@ -67,7 +67,12 @@ namespace KWL_Update
                 LBL_LastUpdate.Text   = Translator.GetString("LetztesUpdate") + "-";
             }
 
-            // Clearing first keeps exactly one button when CreateView runs again.
+            // Clearing first keeps exactly one button when CreateView runs again. The old one is
+            // disposed, so that its window handle is freed.
+            for (int i = splitContainer1.Panel2.Controls.Count - 1; i >= 0; i--)
+            {
+                splitContainer1.Panel2.Controls[i].Dispose();
+            }
             splitContainer1.Panel2.Controls.Clear();
             splitContainer1.Panel2.Controls.Add(NewBTN);
             splitContainer1.Panel2.Show();
@@ -112,9 +117,8 @@ namespace KWL_Update
         {
             OpenFileDialog ofd = new OpenFileDialog();
 
-            // The existence check resolves against the working directory. InitialDirectory is
-            // built from the startup folder.
-            if (Directory.Exists("Firmware Images"))
+            // The folder beside the program, wherever the program is started from.
+            if (Directory.Exists(Path.Combine(Application.StartupPath, "Firmware Images")))
             {
                 ofd.InitialDirectory = Path.Combine(Application.StartupPath, "Firmware Images");
             }
@@ -130,6 +134,7 @@ namespace KWL_Update
                 FileName = ofd.FileName;
                 OnSelectionNext.Invoke(this, EventArgs.Empty);
             }          
+            ofd.Dispose();
         }
     }
 }
