@@ -398,7 +398,6 @@ namespace KWL_Update
                         CryptoStream DecryptStream = new CryptoStream(FileInputStream, RijndaelInstance.CreateDecryptor(), CryptoStreamMode.Read);
 
                         ZipArchive archive = new ZipArchive(DecryptStream, ZipArchiveMode.Read);
-                        FileList = new List<ApplicationFile>();
 
                         foreach (ZipArchiveEntry entry in archive.Entries)
                         {
