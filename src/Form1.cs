@@ -8,7 +8,6 @@ using System.IO.Compression;
 using System.Security.Cryptography;
 using TALTEDEX.Interface;
 
-using System;
 using System.Text;
 using System.IO;
 
@@ -95,7 +94,7 @@ namespace KWL_Update
             path = Path.Combine(path, "HERMESelectronic");
             if(Directory.Exists(path) == false)
             {
-                System.IO.DirectoryInfo di = Directory.CreateDirectory(path);
+                Directory.CreateDirectory(path);
             }
 
             splitContainer1.BorderStyle = BorderStyle.None;
@@ -408,15 +407,15 @@ namespace KWL_Update
                             }
                             else
                             {
-                                ApplicationFile ApplicatoinFile = new ApplicationFile();
-                                ApplicatoinFile.FileName = entry.FullName;
+                                ApplicationFile AppFile = new ApplicationFile();
+                                AppFile.FileName = entry.FullName;
                          
                             
-                                ApplicatoinFile.FileSize = entry.Length;
+                                AppFile.FileSize = entry.Length;
 
                                 BinaryReader reader = new BinaryReader(entry.Open());
-                                ApplicatoinFile.FileData = reader.ReadBytes((int)entry.Length);
-                                FileList.Add(ApplicatoinFile);
+                                AppFile.FileData = reader.ReadBytes((int)entry.Length);
+                                FileList.Add(AppFile);
                             
                             }
                         }
@@ -445,7 +444,7 @@ namespace KWL_Update
 
         
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 FirmwareFileLoaded = false;
             }
@@ -599,7 +598,7 @@ namespace KWL_Update
         void ShowMessageError(string ErrorText, string ErrorInfo)
         {
             Form MsgForm = new Form();
-            KWL_Update.MessageBox.MessageError MsgError = new MessageBox.MessageError(ErrorText, ErrorInfo, MessageBox.MessageErrorType.TypeError);
+            MessageBox.MessageError MsgError = new MessageBox.MessageError(ErrorText, ErrorInfo, MessageBox.MessageErrorType.TypeError);
 
             MsgForm.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
             MsgForm.AutoScroll = false;
@@ -642,7 +641,7 @@ namespace KWL_Update
         void ShowMessageInfo(string ErrorText, string ErrorInfo)
         {
             Form MsgForm = new Form();
-            KWL_Update.MessageBox.MessageError MsgError = new MessageBox.MessageError(ErrorText, ErrorInfo, MessageBox.MessageErrorType.TypeInfo);
+            MessageBox.MessageError MsgError = new MessageBox.MessageError(ErrorText, ErrorInfo, MessageBox.MessageErrorType.TypeInfo);
 
             MsgForm.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
             MsgForm.AutoScroll = false;
@@ -746,8 +745,8 @@ namespace KWL_Update
                             {
                                 ParaIfc.Devices[0].ReadAllParameterValues(true);
 
-                                String serial = ParaIfc.Devices[0].Parameters[37].Value(0);
-                                String date = ParaIfc.Devices[0].Parameters[37].Value(1);
+                                String serial = ParaIfc.Devices[0].Parameters[(UInt16)Parameters.PARAID_DEVICE_SERIAL_NUMBER].Value(0);
+                                String date = ParaIfc.Devices[0].Parameters[(UInt16)Parameters.PARAID_DEVICE_SERIAL_NUMBER].Value(1);
 
                                 String DocPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 
@@ -755,7 +754,7 @@ namespace KWL_Update
                                 String myFilename;
                                 myFilename = serial + "_" + date + ".xml";
 
-                                ParaIfc.Devices[0].WriteToFile(GetFilePathInFolder(Path.Combine(DocPath, "HERMESelectronic"), myFilename.ToString()));
+                                ParaIfc.Devices[0].WriteToFile(GetFilePathInFolder(Path.Combine(DocPath, "HERMESelectronic"), myFilename));
 
                                 arg.Maximum = 100;
                                 arg.Value = 100;
@@ -1167,7 +1166,6 @@ namespace KWL_Update
                 {
                     progress = 100;
                 }
-                string Text = progress.ToString() + "% written";
             }
 
 
@@ -1196,7 +1194,6 @@ namespace KWL_Update
                 {
                     progress = 100;
                 }
-                string Text = progress.ToString() + "% written";
             }
 
             PanelUpdateProcess.ShowOverallProgres((int)progress);
@@ -1521,8 +1518,8 @@ namespace KWL_Update
             Status &= MyParaSize.WriteToDevice<UInt32>((myBootloader.FwHeader.FirmwareSize));
             Status &= MyParaChkSum.WriteToDevice<UInt32>((myBootloader.FwHeader.FirmwareCrc));
 
-            Status &= MyVersionHigh.WriteToDevice<UInt32>((UInt32)myBootloader.FwHeader.VersionHigh);
-            Status &= MyVersionLow.WriteToDevice<UInt32>((UInt32)myBootloader.FwHeader.VersionLow);
+            Status &= MyVersionHigh.WriteToDevice<UInt32>(myBootloader.FwHeader.VersionHigh);
+            Status &= MyVersionLow.WriteToDevice<UInt32>(myBootloader.FwHeader.VersionLow);
 
             
 
@@ -1659,7 +1656,7 @@ namespace KWL_Update
 
             try
             {
-                System.IO.FileInfo MyFile = new System.IO.FileInfo(GetFilePathInFolder(Path.Combine(DocPath, "HERMESelectronic"), myFilename.ToString()));
+                System.IO.FileInfo MyFile = new System.IO.FileInfo(GetFilePathInFolder(Path.Combine(DocPath, "HERMESelectronic"), myFilename));
                 if (MyFile.Exists)
                 {
                     return true;
@@ -1713,7 +1710,7 @@ namespace KWL_Update
                 string myFilename;
                 myFilename = MyParaSerialNummer.Value(0) + "_" + MyParaSerialNummer.Value(1) + ".xml";
 
-                Device InternalDeviceFile = Device.ReadFromFile(GetFilePathInFolder(Path.Combine(DocPath, "HERMESelectronic"), myFilename.ToString()));
+                Device InternalDeviceFile = Device.ReadFromFile(GetFilePathInFolder(Path.Combine(DocPath, "HERMESelectronic"), myFilename));
 
                 if (InternalDeviceFile != null)
                 {
@@ -1787,7 +1784,7 @@ namespace KWL_Update
                 {
                     System.IO.File.Delete(GetFilePathInFolder(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "HERMESelectronic"), MyParaSerialNummer.Value(0) + "_" + MyParaSerialNummer.Value(1) + ".xml"));
                 }
-                catch (Exception s)
+                catch (Exception)
                 {
 
                 }
