@@ -39,8 +39,8 @@ namespace KWL_Update
             NewBTN.BTN_Index = 0;
             NewBTN.IsSelected = false;
             NewBTN.ButtonSelectText(Translator.GetString("DateiAuswahl"));
-            NewBTN.ButtonPressed -= new EventHandler(this.BTN_UseUSB_Clicked);
-            NewBTN.ButtonPressed += new EventHandler(this.BTN_UseUSB_Clicked);
+            NewBTN.ButtonPressed -= new EventHandler(this.BTN_SelectFile_Clicked);
+            NewBTN.ButtonPressed += new EventHandler(this.BTN_SelectFile_Clicked);
 
 
             if (MyDeviceInfo.IsValidFirmwareInfo)
@@ -105,7 +105,7 @@ namespace KWL_Update
 
             foreach (Control TempControl in splitContainer1.Panel2.Controls)
             {
-                TempControl.Left = (this.Parent.Width / 4) - (TempControl.Width / 2); ;
+                TempControl.Left = (this.Parent.Width / 4) - (TempControl.Width / 2);
                 // With n buttons, the k-th is centred at (Height / n / 2) * k. Integer division
                 // drops remainders.
                 TempControl.Top = ((this.Parent.Height / splitContainer1.Panel2.Controls.Count) / 2) * Count - (TempControl.Height / 2);
@@ -113,7 +113,7 @@ namespace KWL_Update
             }
         }
 
-        private void BTN_UseUSB_Clicked(Object sender, EventArgs e)
+        private void BTN_SelectFile_Clicked(Object sender, EventArgs e)
         {
             OpenFileDialog ofd = new OpenFileDialog();
 

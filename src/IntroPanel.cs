@@ -73,7 +73,7 @@ namespace KWL_Update
 
             foreach (Control TempControl in splitContainer1.Panel2.Controls)
             {
-                TempControl.Left = (this.Parent.Width / 4) - (TempControl.Width / 2); ;
+                TempControl.Left = (this.Parent.Width / 4) - (TempControl.Width / 2);
                 TempControl.Top = ((this.Parent.Height / splitContainer1.Panel2.Controls.Count) / 2) * Count - (TempControl.Height / 2);
                 Count++;
             }
