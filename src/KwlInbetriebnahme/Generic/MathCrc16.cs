@@ -15,10 +15,10 @@ namespace KwlInbetriebnahme.Generic
             UInt16 i;
             UInt16 b;
 
-            for (i = (Byte)0; i < 16; i++)
+            for (i = 0; i < 16; i++)
             {
                 b = (UInt16)((data & 0x0001));
-                if (((UInt16)(crc & 0x0001)) != b)
+                if ((crc & 0x0001) != b)
                     crc = (UInt16)((crc >> 1) ^ CRC16POLYREV);
                 else
                     crc = (UInt16)(crc >> 1);
@@ -34,12 +34,12 @@ namespace KwlInbetriebnahme.Generic
         public static ushort Calc(ushort StartValue, byte[] Adr, uint length)
         {
             ushort data;
-            uint Idx = (uint)0;
+            uint Idx = 0;
 
             while (Idx < length)
             {
-                data = (UInt16)(Adr[Idx]);
-                StartValue = (KwlInbetriebnahme.Generic.MathCrc16.Add(StartValue, (UInt16)data));
+                data = Adr[Idx];
+                StartValue = Add(StartValue, data);
                 Idx++;
             }
 

@@ -70,9 +70,9 @@ namespace TALTEDEX.Bootloader
                 // needs at least two data bytes. For example, 0x08, 0x00 gives 0x08000000.
                 if (CMD == 4)
                 {
-                    uint tempAdr = (uint)data[0];
+                    uint tempAdr = data[0];
                     tempAdr <<= 8;
-                    tempAdr |= (uint)data[1];
+                    tempAdr |= data[1];
                     tempAdr <<= 16;
                     StartAdr = tempAdr;
                 }
@@ -113,7 +113,6 @@ namespace TALTEDEX.Bootloader
             {
                 byte[] temp = new byte[Length];
                 uint From;
-                uint To;
                 uint Offset;
 
                 foreach (HexFileLine hfl in this)
@@ -210,7 +209,7 @@ namespace TALTEDEX.Bootloader
             try
             {
                 XmlSerializer s = new XmlSerializer(typeof(FirmwareFile));
-                FirmwareFile fwFileTemp = new FirmwareFile();
+                FirmwareFile fwFileTemp;
                 using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read))
                 {
                     fwFileTemp = (FirmwareFile)s.Deserialize(fs);
@@ -249,8 +248,7 @@ namespace TALTEDEX.Bootloader
             {
                 StreamReader sr = new StreamReader(myStream);
                 XmlSerializer ser = new XmlSerializer(typeof(FirmwareFile));
-                FirmwareFile fwFileTemp = new FirmwareFile();
-                fwFileTemp = (FirmwareFile)ser.Deserialize(sr);
+                FirmwareFile fwFileTemp = (FirmwareFile)ser.Deserialize(sr);
                 // Closing the reader also closes the caller's stream.
                 sr.Close();
                 FwHeader = fwFileTemp.Header;
